@@ -13,6 +13,8 @@ using Belberel.Social.Google.XF.Droid.Infrastructure;
 using Belberel.Social.XF.Controls;
 using Xamarin.Forms;
 
+[assembly: ExportRenderer(typeof(GoogleLoginButton), typeof(Belberel.Social.Google.XF.Droid.Renderers.GoogleLoginButtonRenderer))]
+
 namespace Belberel.Social.Google.XF.Droid.Renderers
 {
     /// <summary>
