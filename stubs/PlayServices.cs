@@ -133,11 +133,11 @@ namespace Android.Gms.Auth.Api.SignIn
         static (Result, Intent) SignInScreen(Intent intent)
         {
             var data = new Intent();
-            StandInDevice.SignedInAccount = StandInDevice.Account;
             if (StandInDevice.Account == null)
             {
                 return (Result.Canceled, data);
             }
+            StandInDevice.SignedInAccount = StandInDevice.Account;
             data.Extras["IdToken"] = intent.Extras["ClientId"] + ":" + StandInDevice.Account;
             return (Result.Ok, data);
         }
