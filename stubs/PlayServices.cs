@@ -143,7 +143,7 @@ namespace Android.Gms.Auth.Api.SignIn
         }
 
         public GoogleSignInResult GetSignInResultFromIntent(Intent data) => data.Extras.TryGetValue("IdToken", out var idToken)
-            ? new GoogleSignInResult { SignInAccount = new GoogleSignInAccount { IdToken = idToken }, Status = new Statuses() }
+            ? new GoogleSignInResult { SignInAccount = new GoogleSignInAccount { IdToken = idToken } }
             : new GoogleSignInResult { Status = new Statuses { StatusCode = 12501, StatusMessage = "SIGN_IN_CANCELLED" } };
 
         public Task<Statuses> SignOut(GoogleApiClient client)
