@@ -1,5 +1,7 @@
 // Stand-in for Google Play services sign-in (Xamarin.GooglePlayServices.Auth and .Base), a sign-in
 // service that can't be had here: a plain stand-in device whose sign-in screen signs in its account.
+using System;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
@@ -45,6 +47,7 @@ namespace Android.Gms.Common.Apis
     public class GoogleApiClient
     {
         internal string WebClientId;
+        static readonly HashSet<FragmentActivity> AutoManaged = new HashSet<FragmentActivity>();
 
         public interface IOnConnectionFailedListener
         {
@@ -55,11 +58,13 @@ namespace Android.Gms.Common.Apis
         {
             readonly GoogleApiClient client = new GoogleApiClient();
             IOnConnectionFailedListener listener;
+            FragmentActivity activity;
             public Builder(Context context)
             {
             }
             public Builder EnableAutoManage(FragmentActivity activity, IOnConnectionFailedListener listener)
             {
+                this.activity = activity;
                 this.listener = listener;
                 return this;
             }
@@ -70,6 +75,10 @@ namespace Android.Gms.Common.Apis
             }
             public GoogleApiClient Build()
             {
+                if (activity != null && !AutoManaged.Add(activity))
+                {
+                    throw new InvalidOperationException("Already managing a client");
+                }
                 if (listener != null && StandInDevice.ConnectionFailure != null)
                 {
                     listener.OnConnectionFailed(StandInDevice.ConnectionFailure);
@@ -78,9 +87,7 @@ namespace Android.Gms.Common.Apis
             }
         }
 
-        public void StopAutoManage(FragmentActivity activity)
-        {
-        }
+        public void StopAutoManage(FragmentActivity activity) => AutoManaged.Remove(activity);
 
         public void Disconnect()
         {

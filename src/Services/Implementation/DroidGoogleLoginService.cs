@@ -8,6 +8,7 @@ using Android.Gms.Auth.Api.SignIn;
 using Android.Gms.Common;
 using Android.Util;
 using Belberel.Social.Abstractions.Services;
+using Belberel.Social.Google.XF.Droid.Infrastructure;
 
 namespace Belberel.Social.Google.XF.Droid.Services.Implementation
 {
@@ -50,12 +51,17 @@ namespace Belberel.Social.Google.XF.Droid.Services.Implementation
                         .RequestEmail()
                         .Build();
 
-                    var apiClient = new GoogleApiClient.Builder(activity)
+                    // An activity allows one auto-managed client: reuse its sign-in button's.
+                    var sharedClient = (activity as IGoogleActivity)?.GoogleSignInClient;
+                    var apiClient = sharedClient ?? new GoogleApiClient.Builder(activity)
                         .EnableAutoManage(activity, this)
                         .AddApi(Auth.GOOGLE_SIGN_IN_API, gso)
                         .Build();
                    
                     await Auth.GoogleSignInApi.SignOut(apiClient);
+                    // The button keeps its client for its next sign-in.
+                    if (apiClient == sharedClient)
+                        return true;
                     // Auto-management must be stopped before the next client is built on the same
                     // activity, since each call builds a fresh client.
                     apiClient.StopAutoManage(activity);
