@@ -98,12 +98,10 @@ namespace Belberel.Social.Google.XF.Droid.Renderers
                 .RequestEmail()
                 .Build();
 
-            var apiClient = new GoogleApiClient.Builder(activity)
+            return new GoogleApiClient.Builder(activity)
                 .EnableAutoManage(activity, this)
                 .AddApi(Auth.GOOGLE_SIGN_IN_API, gso)
                 .Build();
-
-            return apiClient;
         }
 
         public void HandleSignInResult(GoogleSignInResult result)
