@@ -27,8 +27,8 @@ namespace Belberel.Social.Google.XF.Droid.Services.Implementation
             {
                 // A missing key or a non-string value leaves webClientId null, which makes every
                 // LogoutAsync call return false.
-                googleConfig.TryGetValue("ClientId", out var e);
-                if (e is string webClientKey)
+                googleConfig.TryGetValue("ClientId", out var clientId);
+                if (clientId is string webClientKey)
                 {
                     this.webClientId = webClientKey;
                 }
